@@ -4,7 +4,6 @@ using GarnoVik.Engine.Titles;
 using GarnoVik.Game.Player;
 using GarnoVik.Platform;
 using GarnoVik.Presentation.Menu;
-using GarnoVik.Game.Config;
 
 namespace GarnoVik.Host.Services;
 

@@ -71,4 +71,10 @@ public sealed unsafe partial class AndroidLogSink : ILogSink
     /// </summary>
     [DllImport("log", EntryPoint = "__android_log_print", ExactSpelling = true)]
     internal static extern int AndroidLogPrint(int priority, byte* tag, byte* fmt, byte* message);
+
+    /// <summary>
+    /// The string form that <see cref="Emit"/> calls; each string is passed as UTF-8.
+    /// </summary>
+    [LibraryImport("log", EntryPoint = "__android_log_print", StringMarshalling = StringMarshalling.Utf8)]
+    internal static partial int AndroidLogPrint(int priority, string tag, string fmt, string message);
 }

@@ -17,7 +17,6 @@ using GarnoVik.Rendering;
 using GarnoVik.Rendering.Generated;
 using GarnoVik.Rendering.Pipeline;
 using GarnoVik.Rendering.Rhi;
-using GarnoVik.Rendering.Streamline;
 using GarnoVik.Rendering.Vulkan;
 using GarnoVik.Rendering.Vulkan.Rhi;
 
@@ -228,14 +227,14 @@ public static class AndroidHost
             // swapchain and keeps the remastered HUD off.
             LightingCVars.Deferred.Value = false;
             FrameCVars.OffscreenScene.Value = false;
-            LightingCVars.Lighting.Value = LightingModel.Auto;
+            LightingCVars.Lighting.Value = LightingModel.AutoDetect;
             HudCVars.RemasteredHud.Value = false;
 
             // The first-launch defaults are applied only when settings.cfg is missing, so a saved
             // configuration keeps its own preset, warm-up and frame cap.
             if (!hasSettings)
             {
-                GraphicsPresetRegistry.Default.Apply(GraphicsPreset.Quality);
+                GraphicsPresetRegistry.Default.Apply(GraphicsPreset.HighQuality);
                 // First launch: 25-frame mission warm-up, Vulkan renderer
                 // and a 30-FPS reconstruction cap.
                 FrameCVars.MissionWarmUp.Value = 25;
@@ -339,7 +338,7 @@ public static class AndroidHost
                     hostOptions with
                     {
                         Renderer = backend,
-                        FirstRunPreset = GraphicsPreset.Quality,
+                        FirstRunPreset = GraphicsPreset.HighQuality,
                         VanillaMenu = true,
                     },
                     dataDir,

@@ -1,0 +1,4 @@
+namespace GarnoVik.Engine.Events;
+
+/// <summary>The game's event hub.</summary>
+public sealed class GameEvents;

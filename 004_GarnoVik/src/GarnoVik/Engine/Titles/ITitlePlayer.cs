@@ -1,0 +1,4 @@
+namespace GarnoVik.Engine.Titles;
+
+/// <summary>Plays a title's missions.</summary>
+public interface ITitlePlayer;

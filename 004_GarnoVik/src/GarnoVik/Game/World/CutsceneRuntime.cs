@@ -1,0 +1,4 @@
+namespace GarnoVik.Game.World;
+
+/// <summary>Plays the mission's cutscenes.</summary>
+public sealed class CutsceneRuntime;

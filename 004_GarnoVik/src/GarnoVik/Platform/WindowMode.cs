@@ -1,0 +1,7 @@
+namespace GarnoVik.Platform;
+
+/// <summary>How a window occupies the screen.</summary>
+public enum WindowMode
+{
+    Fullscreen
+}
