@@ -15,7 +15,6 @@ public sealed class LogRouter(LogLevel? minimumLevel, int maxMessageLength)
     /// </summary>
     public LogRouter AddSink(ILogSink sink, bool filterByLevel)
     {
-        ArgumentNullException.ThrowIfNull(sink);
         _sinks.Add((sink, filterByLevel));
         return this;
     }
