@@ -33,6 +33,8 @@ public static class AndroidHost
     private static VulkanRhi? _vulkanRhi;
     private static LogRouter? _logger;
     private static DllImportResolver? _openAlResolver;
+    private static bool _unhandledExceptionHandlerAdded;
+    private static bool _firstChanceExceptionHandlerAdded;
 
     public delegate int RunCallback(
         IntPtr nativeWindow,
@@ -59,12 +61,17 @@ public static class AndroidHost
         IntPtr optionsPtr
     )
     {
-        // Global unhandled exception handler for unhandled exceptions in managed code
-        AppDomain.CurrentDomain.UnhandledException += (sender, args) =>
+        // Global unhandled exception handler for unhandled exceptions in managed code, added once
+        // per process however often Run is called
+        if (!_unhandledExceptionHandlerAdded)
         {
-            Exception ex = (Exception)args.ExceptionObject;
-            Console.WriteLine($"[AndroidHost] FATAL UNHANDLED EXCEPTION: {ex}");
-        };
+            _unhandledExceptionHandlerAdded = true;
+            AppDomain.CurrentDomain.UnhandledException += (sender, args) =>
+            {
+                Exception ex = (Exception)args.ExceptionObject;
+                Console.WriteLine($"[AndroidHost] FATAL UNHANDLED EXCEPTION: {ex}");
+            };
+        }
 
         // The video size is always landscape: width takes the larger side and height the smaller,
         // so a portrait 1080x2400 surface becomes 2400x1080.
@@ -243,18 +250,23 @@ public static class AndroidHost
             }
 
             // Every first-chance exception is logged, including ones that are caught later, such
-            // as the swallowed exceptions in the resolver and directory setup.
-            AppDomain.CurrentDomain.FirstChanceException += (sender, args) =>
+            // as the swallowed exceptions in the resolver and directory setup. The handler is added
+            // once per process and logs through the latest Run's router.
+            if (!_firstChanceExceptionHandlerAdded)
             {
-                LogRouter? r = _logger;
-                if (r != null)
+                _firstChanceExceptionHandlerAdded = true;
+                AppDomain.CurrentDomain.FirstChanceException += (sender, args) =>
                 {
-                    r.Information(
-                        "AndroidHost",
-                        $"[FirstChanceException] {args.Exception.GetType().Name}: {args.Exception.Message}"
-                    );
-                }
-            };
+                    LogRouter? r = _logger;
+                    if (r != null)
+                    {
+                        r.Information(
+                            "AndroidHost",
+                            $"[FirstChanceException] {args.Exception.GetType().Name}: {args.Exception.Message}"
+                        );
+                    }
+                };
+            }
 
             // The sizes are clamped only after the settings and VFS setup, so the boot log above
             // can still show a zero or negative size; the device and window here get 1280x720 in
