@@ -78,8 +78,8 @@ public static class AndroidHost
         int videoWidth = Math.Max(width, height);
         int videoHeight = Math.Min(width, height);
 
-        string? dataDir = Marshal.PtrToStringUTF8(dataDirPtr) ?? string.Empty;
-        string? options = Marshal.PtrToStringUTF8(optionsPtr) ?? string.Empty;
+        string dataDir = Marshal.PtrToStringUTF8(dataDirPtr) ?? string.Empty;
+        string options = Marshal.PtrToStringUTF8(optionsPtr) ?? string.Empty;
 
         // HOME, XDG_CONFIG_HOME and XDG_DATA_HOME all point into dataDir, so anything that
         // resolves user folders from these variables writes under the app's data directory. With
@@ -110,9 +110,8 @@ public static class AndroidHost
             catch { }
         }
 
-        LogRouter logger = new LogRouter(null, 1024).AddSink(new AndroidLogSink(), true);
-        _logger = logger;
-        logger.Information(
+        _logger = new LogRouter(null, 1024).AddSink(new AndroidLogSink(), true);
+        _logger.Information(
             "AndroidHost",
             $"Booting GarnoVik Android native host: {videoWidth}x{videoHeight}, dataDir: '{dataDir}'"
         );
@@ -200,7 +199,7 @@ public static class AndroidHost
 
         try
         {
-            // 1. Parse Host Options
+            // Parse Host Options
             HostOptions hostOptions = HostOptions.Parse(
                 string.IsNullOrWhiteSpace(options)
                     ? []
@@ -209,7 +208,7 @@ public static class AndroidHost
 
             IGameTitleRuntime titleRuntime = TitleCatalog.Default;
 
-            // 2. Initialize Virtual File System
+            // Initialize Virtual File System
             VirtualFileSystem vfs = new VirtualFileSystem(_logger);
             vfs.RegisterDevice(new LocalFileDevice(dataDir, "LOCAL"));
             FileSystemConfig
@@ -221,7 +220,7 @@ public static class AndroidHost
             _window = new AndroidGameWindow(videoWidth, videoHeight);
             AndroidPlatformHost platformHost = new AndroidPlatformHost(_window);
 
-            // 3. Check for existing settings
+            // Check for existing settings
             string settingsFile = Path.Combine(dataDir, "settings.cfg");
             bool hasSettings = File.Exists(settingsFile);
 
@@ -257,14 +256,10 @@ public static class AndroidHost
                 _firstChanceExceptionHandlerAdded = true;
                 AppDomain.CurrentDomain.FirstChanceException += (sender, args) =>
                 {
-                    LogRouter? r = _logger;
-                    if (r != null)
-                    {
-                        r.Information(
-                            "AndroidHost",
-                            $"[FirstChanceException] {args.Exception.GetType().Name}: {args.Exception.Message}"
-                        );
-                    }
+                    _logger?.Information(
+                        "AndroidHost",
+                        $"[FirstChanceException] {args.Exception.GetType().Name}: {args.Exception.Message}"
+                    );
                 };
             }
 
@@ -289,7 +284,7 @@ public static class AndroidHost
                 throw new InvalidOperationException("Native window handle is IntPtr.Zero!");
             }
 
-            // 4. Initialize Native Vulkan RHI/Device
+            // Initialize Native Vulkan RHI/Device
             _logger.Information("AndroidHost", "Initializing native Vulkan 1.3 device.");
             // The renderer is forced to Vulkan again after the settings step, whatever value was
             // set before.
@@ -327,14 +322,14 @@ public static class AndroidHost
             GarnoVik.Rendering.Generated.CVarRegistrations.RegisterAll();
             GarnoVik.Game.Generated.CVarRegistrations.RegisterAll();
 
-            // 5. Vulkan is the only render path on Android.
+            // Vulkan is the only render path on Android.
             const RendererBackend backend = RendererBackend.Vulkan;
             _logger.Information(
                 "AndroidHost",
                 $"Using rendering API: {backend} (Settings exist: {hasSettings})"
             );
 
-            // 6. Start game host loop
+            // Start game host loop
             while (true)
             {
                 _gameHost = new GameHost(
