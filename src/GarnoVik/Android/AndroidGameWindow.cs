@@ -163,9 +163,9 @@ public sealed class AndroidGameWindow : IGameWindow
     private void ApplyKey(int keyCode, bool down)
     {
         // The Android back button (AKEYCODE_BACK) and the Escape key both map to Escape.
-        if (keyCode == 4 /* AKEYCODE_BACK */ || keyCode == GarnoVik.Input.KeyCode.Escape.GetHashCode())
+        if (keyCode == 4 /* AKEYCODE_BACK */ || keyCode == (int)KeyCode.Escape)
         {
-            Input.Keyboard.SetKey(GarnoVik.Input.KeyCode.Escape, down);
+            Input.Keyboard.SetKey(KeyCode.Escape, down);
         }
     }
 
